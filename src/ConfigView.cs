@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Settings tab. It opens the policy pages in the external browser and shows the About page.
+/// Settings view, opened from the account page (MePanel). It opens the policy pages in the external
+/// browser and shows the About page.
 /// </summary>
 public class ConfigView : MonoBehaviour
 {

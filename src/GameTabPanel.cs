@@ -21,7 +21,7 @@ public class GameTabPanel : MonoBehaviour
 
     public AskAndAnswerPanel mAskAndAnswerPanel;
     public TaskPanel mTaskPanel;
-    public ConfigView mMePanel;
+    public MePanel mMePanel;
 
     protected Toggle mCurSelectTabItem;
 
@@ -136,7 +136,7 @@ public class GameTabPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Each panel's SetVisible(false) runs its close handling; the quiz panel only deactivates.
+    /// Each panel's SetVisible(false) only deactivates it; the task panel also hides its list.
     /// </summary>
     public void HiddenAllTabItems()
     {
@@ -155,7 +155,7 @@ public class GameTabPanel : MonoBehaviour
         return mTaskPanel;
     }
 
-    public ConfigView GetMePanel()
+    public MePanel GetMePanel()
     {
         return mMePanel;
     }
