@@ -20,8 +20,8 @@ public class PrimatePanel : MonoBehaviour
     public void OnClickArgeeBtn()
     {
         AudioMgr.GetIns().PlayClickSound();
-        // Agreeing skips the login panel and goes straight to the game screen.
-        Main.GetIns().OnEnterGamePanel();
+        // Agreeing leads on to the ad screen, then the login panel.
+        Main.GetIns().OnEnterAdPanel();
     }
 
     public void OnClickIgnoreBtn()
