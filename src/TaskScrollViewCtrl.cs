@@ -6,8 +6,8 @@ using UnityEngine.UIElements;
 using UnityEngine.UI;
 
 /// <summary>
-/// Builds the task list from task.json, one correct-answer row per entry. The list is rebuilt every
-/// time it is shown.
+/// Builds the task list: the next-withdrawal row, then one correct-answer row per task.json entry.
+/// The list is rebuilt every time it is shown.
 /// </summary>
 public class TaskScrollViewCtrl : MonoBehaviour
 {
@@ -32,6 +32,7 @@ public class TaskScrollViewCtrl : MonoBehaviour
         // the end of the frame, so old and new rows briefly coexist.
         Tools.DeleteAllChildren(mGridGroup.transform);
 
+        CreateTaskNextWithdrawItem(new TaskNextWithdrawData(SessionHelper.singleton.GameData.CurLuckyDrawSize, SessionHelper.singleton.GameData.CurLuckyDrawSizeLevel));
         List<TaskSourceData> taskDatas =  LoadTaskData();
 
         for (int i = 0; i < taskDatas.Count; i++)
