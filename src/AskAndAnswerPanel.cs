@@ -276,6 +276,7 @@ public class AskAndAnswerPanel : MonoBehaviour, IUser,IGameData
             model.error_answer = reader.GetString(reader.GetOrdinal("error_answer"));
             model.play_url = reader.GetString(reader.GetOrdinal("play_url"));
         }
+        reader.Close();
 
         return model;
     }
@@ -291,6 +292,7 @@ public class AskAndAnswerPanel : MonoBehaviour, IUser,IGameData
         {
             arr.Add(reader.GetString(reader.GetOrdinal("question_id")));
         }
+        reader.Close();
         int[] ids = new int[arr.Count];
         for (int i = 0; i < arr.Count; i++)
         {

@@ -68,7 +68,9 @@ public class AudioMgr : MonoBehaviour
     public void PlayQuestionAndIntervalLoop(string audioPath, float intervalS)
     {
         // The path serves as a token: a different question or StopQuestion changes it, and that
-        // cancels any pending repeat.
+        // cancels any pending repeat. A repeat still pending from an earlier start is stopped, so
+        // the same question drawn again keeps one loop.
+        StopAllCoroutines();
         mCurPlayTag = audioPath;
         var clip = PlayQuestion(audioPath);
         // If the resource is missing, the clip is null and this line throws.

@@ -154,9 +154,11 @@ public class GameData
         {
             mUnDrawLuckyDrawSizeLevel = value;
             PlayerPrefs.SetInt("UnDrawLuckyDrawSizeLevel", mUnDrawLuckyDrawSizeLevel);
+            // The quiz's bar depends on the undrawn level, so level listeners are told, with the
+            // current level.
             for (int i = mGameDataListeners.Count - 1; i >= 0; i--)
             {
-                mGameDataListeners[i].OnCurLuckyDrawSizeLevelChanged(mUnDrawLuckyDrawSizeLevel);
+                mGameDataListeners[i].OnCurLuckyDrawSizeLevelChanged(mCurLuckyDrawSizeLevel);
             }
         }
     }

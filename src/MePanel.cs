@@ -276,7 +276,7 @@ public class MePanel : MonoBehaviour, IUser, IGameData
 
     void IUser.OnUserBalanceChanged(int val)
     {
-        BalanceValueTxt.text = val.ToString();
+        SetUserBalanceValue(val);
     }
 
     void IUser.OnUserLVChanged(int val)

@@ -90,7 +90,7 @@ public class SessionHelper : Singleton<SessionHelper> {
     public void DoWithdraw()
     {
         // Example: with 2500 of 10000 questions done, the toast reports 7500 still needed.
-        if (Singleton<SessionHelper>.singleton.GameData.CurLuckyDrawSize <=
+        if (Singleton<SessionHelper>.singleton.GameData.CurLuckyDrawSize <
             Singleton<SessionHelper>.singleton.GameData.CurLuckyDrawSizeLevel)
         {
             ToastManager.GetInstance().CreatToast(string.Concat("还差", Singleton<SessionHelper>.singleton.GameData.CurLuckyDrawSizeLevel - Singleton<SessionHelper>.singleton.GameData.CurLuckyDrawSize, "道题,即可提现"));

@@ -1,7 +1,9 @@
+using System.Data;
 using Mono.Data.Sqlite;
 
 /// <summary>
 /// Opens a SQLite file by name, from the copy that Tools.ObtainLoadPath makes of the APK's asset.
+/// Closing a query's reader closes the connection too.
 /// </summary>
 public class SqliteDbHelper
 {
@@ -9,7 +11,8 @@ public class SqliteDbHelper
 
     public SqliteDbHelper(string dbName)
     {
-        mConnection = new SqliteConnection("Data Source=" + Tools.ObtainLoadPath(dbName));
+        // A missing copy fails here, so no empty file takes its place.
+        mConnection = new SqliteConnection("Data Source=" + Tools.ObtainLoadPath(dbName) + ";FailIfMissing=True");
         mConnection.Open();
     }
 
@@ -17,6 +20,6 @@ public class SqliteDbHelper
     {
         var command = mConnection.CreateCommand();
         command.CommandText = sql;
-        return command.ExecuteReader();
+        return command.ExecuteReader(CommandBehavior.CloseConnection);
     }
 }

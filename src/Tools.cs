@@ -48,7 +48,11 @@ public class Tools
         {   
             WWW www = new WWW("jar:file://" + Application.dataPath + "!/assets/" + fileName);
             while (!www.isDone) ; 
-            File.WriteAllBytes(filePath, www.bytes); 
+            // A failed read writes nothing, so the next call asks the APK again.
+            if (string.IsNullOrEmpty(www.error))
+            {
+                File.WriteAllBytes(filePath, www.bytes); 
+            }
         }
         Debug.LogWarning("[debug][Tools][ObtainLoadPath] filePath:" + filePath);
         return filePath; 

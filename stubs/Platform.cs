@@ -93,17 +93,21 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Reads at once; a missing file gives no bytes, as a failed request does.
+    /// Reads at once; a missing file gives no bytes and an error, as a failed request does.
     /// </summary>
     public class WWW
     {
         public WWW(string url)
         {
             bytes = JarUrl.Read(url);
+            error = bytes == null ? "not found: " + url : null;
+            bytes = bytes ?? new byte[0];
             isDone = true;
         }
 
         public bool isDone { get; }
+
+        public string error { get; }
 
         public byte[] bytes { get; }
     }
@@ -184,7 +188,7 @@ namespace UnityEngine
 namespace UnityEngine.Networking
 {
     /// <summary>
-    /// Reads the entry of a "jar:file://ARCHIVE!/ENTRY" URL; the archive is a folder here.
+    /// Reads the entry of a "jar:file://ARCHIVE!/ENTRY" URL, or gives null; the archive is a folder here.
     /// </summary>
     public static class JarUrl
     {
@@ -192,7 +196,7 @@ namespace UnityEngine.Networking
         {
             var parts = url.Substring("jar:file://".Length).Split(new[] { "!/" }, 2, StringSplitOptions.None);
             var file = Path.Combine(parts[0], parts[1]);
-            return File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+            return File.Exists(file) ? File.ReadAllBytes(file) : null;
         }
     }
 }

@@ -187,6 +187,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        int mStopCount;
+
         /// <summary>
         /// Calls the named method after that much player time, even if this object is hidden by
         /// then.
@@ -198,16 +200,26 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs the routine up to its first yield now, then one step a frame, or after the time
-        /// of a WaitForSeconds. It ends when this object is hidden.
+        /// of a WaitForSeconds. It ends when this object is hidden or StopAllCoroutines is called.
         /// </summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            if (!gameObject.activeInHierarchy || !routine.MoveNext())
+            Step(routine, mStopCount);
+        }
+
+        void Step(IEnumerator routine, int stopCount)
+        {
+            if (stopCount != mStopCount || !gameObject.activeInHierarchy || !routine.MoveNext())
             {
                 return;
             }
             var wait = routine.Current as WaitForSeconds;
-            Player.After(wait == null ? 0 : wait.mSeconds, () => StartCoroutine(routine));
+            Player.After(wait == null ? 0 : wait.mSeconds, () => Step(routine, stopCount));
+        }
+
+        public void StopAllCoroutines()
+        {
+            mStopCount++;
         }
     }
 

@@ -249,11 +249,12 @@ public class RuleTests
     {
         public List<Listener> Calls;
         public List<IGameData> RemoveFrom;
+        public int Level;
 
         public void OnCurQuestionNumberChanged(int val) { }
         public void OnCurContinuousCorrectSizeChanged(int val) { }
         public void OnCurLuckyDrawSizeChanged(int val) { }
-        public void OnCurLuckyDrawSizeLevelChanged(int val) { }
+        public void OnCurLuckyDrawSizeLevelChanged(int val) { Level = val; }
 
         public void OnCurCorrectSizeChanged(int val)
         {
@@ -266,7 +267,8 @@ public class RuleTests
     public void LuckyDraw_ReachingTheLevel_RaisesItAndResetsTheCount()
     {
         Player.NewScene(NewFolder(), 1);
-        var data = new GameData(new List<IGameData>()) { CurLuckyDrawSizeLevel = 10000, CurLuckyDrawSize = 9990 };
+        var listener = new Listener();
+        var data = new GameData(new List<IGameData> { listener }) { CurLuckyDrawSizeLevel = 10000, CurLuckyDrawSize = 9990 };
         Assert.Equal(9999, data.UpCurLuckyDrawSize(9));
         Assert.Equal(10000, data.CurLuckyDrawSizeLevel);
         Assert.Equal(0, data.UpCurLuckyDrawSize(1));
@@ -275,6 +277,9 @@ public class RuleTests
         data.CurLuckyDrawSize = 19995;
         Assert.Equal(0, data.UpCurLuckyDrawSize(10));
         Assert.Equal(30000, PlayerPrefs.GetInt("CurLuckyDrawSizeLevel", 0));
+        // A new undrawn level tells level listeners the current level.
+        data.UnDrawLuckyDrawSizeLevel = 10000;
+        Assert.Equal(30000, listener.Level);
     }
 
     [Fact]
