@@ -99,9 +99,9 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            bytes = JarUrl.Read(url);
-            error = bytes == null ? "not found: " + url : null;
-            bytes = bytes ?? new byte[0];
+            var read = JarUrl.Read(url);
+            error = read == null ? "not found: " + url : null;
+            bytes = read ?? new byte[0];
             isDone = true;
         }
 
@@ -188,7 +188,8 @@ namespace UnityEngine
 namespace UnityEngine.Networking
 {
     /// <summary>
-    /// Reads the entry of a "jar:file://ARCHIVE!/ENTRY" URL, or gives null; the archive is a folder here.
+    /// Reads the entry of a "jar:file://ARCHIVE!/ENTRY" URL, or gives null; the archive is a folder
+    /// here.
     /// </summary>
     public static class JarUrl
     {
