@@ -15,23 +15,17 @@ public class Singleton<T> where T : new()
         {
             // Double-checked lock: the outer test skips locking once created; the inner one stops
             // two threads from each creating an instance.
-            if (Singleton<T>.s_singleton == null)
+            if (s_singleton == null)
             {
-                object objectLock;
-                System.Threading.Monitor.Enter(objectLock = Singleton<T>.s_objectLock);
-                try
+                lock (s_objectLock)
                 {
-                    if (Singleton<T>.s_singleton == null)
+                    if (s_singleton == null)
                     {
-                        Singleton<T>.s_singleton = (default(T) == null) ? new T() : default(T);
+                        s_singleton = new T();
                     }
                 }
-                finally
-                {
-                    System.Threading.Monitor.Exit(objectLock);
-                }
             }
-            return Singleton<T>.s_singleton;
+            return s_singleton;
         }
     }
 
