@@ -143,28 +143,28 @@ public class AskAndAnswerPanel : MonoBehaviour, IUser,IGameData
         {
             return;
         }
-        bool isCurrent = targetAnswerItem == mCurCorrectAnswerItem;
-        var imgCurrectTrans = targetAnswerItem.Find("img_correct");
+        bool isCorrect = targetAnswerItem == mCurCorrectAnswerItem;
+        var imgCorrectTrans = targetAnswerItem.Find("img_correct");
         var imgWrongTrans = targetAnswerItem.Find("img_wrong");
         var imgNormalTrans = targetAnswerItem.Find("img_normal");
-        if (isCurrent)
+        if (isCorrect)
         {
-            imgCurrectTrans.gameObject.SetActive(true);
+            imgCorrectTrans.gameObject.SetActive(true);
             imgWrongTrans.gameObject.SetActive(false);
             imgNormalTrans.gameObject.SetActive(false);
         }
         else
         {
-            imgCurrectTrans.gameObject.SetActive(false);
+            imgCorrectTrans.gameObject.SetActive(false);
             imgWrongTrans.gameObject.SetActive(true);
             imgNormalTrans.gameObject.SetActive(false);
         }
-        mIsResultCorrect = isCurrent;
+        mIsResultCorrect = isCorrect;
         mIsGotoResultPaneling = true;
         // Reading the question stops before the result sound plays, because both use the same
         // AudioSource.
         AudioMgr.GetIns().StopQuestion();
-        AudioMgr.GetIns().PlayAnswerResult(isCurrent);
+        AudioMgr.GetIns().PlayAnswerResult(isCorrect);
         Invoke("DelayShowResult", 1.5f);
     }
 
@@ -188,10 +188,10 @@ public class AskAndAnswerPanel : MonoBehaviour, IUser,IGameData
         // wrong.
         Singleton<SessionHelper>.singleton.GameData.UpCurQuestionNumber(1);
         var questionModel = RandomQuestionItem();
-        var mUpdateQuestionItem = UpdateQuestion(questionModel);
+        var question = UpdateQuestion(questionModel);
         // ToLower is called before the null check, so a null play_url throws before the check
         // runs. "" and "0" mean the question has no audio.
-        var path = mUpdateQuestionItem.play_url.ToLower();
+        var path = question.play_url.ToLower();
         if (path != null && !path.Equals("") && !path.Equals("0"))
         {
             // The ".mp3" suffix is removed because Resources.Load takes a path without an
@@ -264,8 +264,6 @@ public class AskAndAnswerPanel : MonoBehaviour, IUser,IGameData
         if (reader.Read())
         {
             model = new QuestionModel();
-            var descOdinal = reader.GetOrdinal("desc");
-            var questionIdOrdinal = reader.GetOrdinal("question_id");
             model.desc = reader.GetString(reader.GetOrdinal("desc"));
             // The id columns are read as strings and then parsed, so a non-numeric value throws
             // here.
