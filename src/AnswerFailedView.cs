@@ -39,7 +39,7 @@ public class AnswerFailedView : MonoBehaviour
     public void OnClickWithdrawBtn()
     {
         AudioMgr.GetIns().PlayClickSound();
-        Singleton<SessionHelper>.singleton.GameTablePanel.SelectTab(GameTabPanel.EGameTabType.Me);
+        Singleton<SessionHelper>.singleton.GameTabPanel.SelectTab(GameTabPanel.EGameTabType.Me);
         OnFinish();
     }
 

@@ -109,7 +109,7 @@ public class AskAndAnswerPanel : MonoBehaviour, IUser,IGameData
     public void OnClickWithdrawBtn()
     {
         AudioMgr.GetIns().PlayClickSound();
-        Singleton<SessionHelper>.singleton.GameTablePanel.SelectTab(GameTabPanel.EGameTabType.Me);
+        Singleton<SessionHelper>.singleton.GameTabPanel.SelectTab(GameTabPanel.EGameTabType.Me);
     }
 
 

@@ -29,14 +29,14 @@ public class GameTabPanel : MonoBehaviour
     {
         // Registered in Awake so that the result pop-ups can switch tabs through the session from
         // their own Start and click handlers.
-        Singleton<SessionHelper>.singleton.GameTablePanel = this;
+        Singleton<SessionHelper>.singleton.GameTabPanel = this;
     }
 
     void Start()
     {
         // Hides all three panels and then shows only the quiz tab, so the first view shown never
         // depends on how the scene was saved.
-        HiddenAllTabItems();
+        HiddenAllTabPanels();
         mCurSelectTabItem = mAskAndAnswerTabItem;
         mCurSelectTabItem.Select();
         OnSelectBottomToolsTabItem(mAskAndAnswerTabItem);
@@ -73,7 +73,7 @@ public class GameTabPanel : MonoBehaviour
 
     protected void OnSelectBottomToolsTabItem(Toggle item)
     {
-        HiddenAllTabItems();
+        HiddenAllTabPanels();
 
         mAskAndAnswerTabItem.transform.Find("img_normal").gameObject.SetActive(true);
         mTaskTabItem.transform.Find("img_normal").gameObject.SetActive(true);
@@ -138,7 +138,7 @@ public class GameTabPanel : MonoBehaviour
     /// <summary>
     /// Each panel's SetVisible(false) only deactivates it; the task panel also hides its list.
     /// </summary>
-    public void HiddenAllTabItems()
+    public void HiddenAllTabPanels()
     {
         mAskAndAnswerPanel.SetVisible(false);
         mTaskPanel.SetVisible(false);

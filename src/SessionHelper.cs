@@ -44,7 +44,7 @@ public class SessionHelper : Singleton<SessionHelper> {
         mGameData.DailyWithdrawFinish2 = PlayerPrefs.GetInt("DailyWithdrawFinish2", 0) == 1;
     }
 
-    public GameTabPanel GameTablePanel
+    public GameTabPanel GameTabPanel
     {
         get { return mGameTabPanel; }
         set { mGameTabPanel = value; }
