@@ -31,7 +31,7 @@ public class MePanel : MonoBehaviour, IUser, IGameData
     public Transform CustomWithdrawView;
     public ConfigView ConfigView;
 
-    protected const float mViewLessXSize = 330;
+    protected const float mViewLessYSize = 330;
 
     protected bool mIsLessMode = false;
     void Awake()
@@ -78,7 +78,7 @@ public class MePanel : MonoBehaviour, IUser, IGameData
         var customDataList = LoadCustomWithdrawData();
         for (int i = 0; i < customDataList.Count; i++)
         {
-            CreateTaskNextWithdrawItem(customDataList[i]);
+            CreateCustomWithdrawItem(customDataList[i]);
         }
 
         // Needs at least one entry in the data file; the first amount is preselected on every
@@ -92,8 +92,8 @@ public class MePanel : MonoBehaviour, IUser, IGameData
         if (!mIsLessMode)
         {
             mIsLessMode = true;
-            NextWithdrawRequiredView.localPosition += new Vector3(0, mViewLessXSize, 0);
-            CustomWithdrawView.localPosition += new Vector3(0, mViewLessXSize, 0);
+            NextWithdrawRequiredView.localPosition += new Vector3(0, mViewLessYSize, 0);
+            CustomWithdrawView.localPosition += new Vector3(0, mViewLessYSize, 0);
         }
     }
 
@@ -101,7 +101,7 @@ public class MePanel : MonoBehaviour, IUser, IGameData
     /// Each item keeps its amount as UserData, so a click passes that amount back as the withdrawal
     /// target.
     /// </summary>
-    public void CreateTaskNextWithdrawItem(CustomWithdrawData data)
+    public void CreateCustomWithdrawItem(CustomWithdrawData data)
     {
         var obj = Tools.AddItemGameobject(CustomWithdrawItemPrefab, CustomWithdrawLayoutGroup.gameObject);
         obj.GetComponent<CustomWithdrawItem>().SetValueLabel(data.balance_value);
@@ -257,8 +257,8 @@ public class MePanel : MonoBehaviour, IUser, IGameData
         {
             val = totalVal;
         }
-        CustomWithdrawPrcess.value = (float)val / (float)totalVal;
-        CustomWithdrawProcessTxt.text = string.Concat(Math.Round((double)((float)val / (float)totalVal * 100), 2), "%");
+        CustomWithdrawPrcess.value = val / totalVal;
+        CustomWithdrawProcessTxt.text = string.Concat(Math.Round(val / totalVal * 100, 2), "%");
         WithdrawConditionTxt.text = string.Concat("提现条件: 余额满足", totalVal, "金币");
     }
 
@@ -319,11 +319,11 @@ public class TaskSourceData
 
 public class TaskNextWithdrawData
 {
-    public int RequiredSize;
+    public int CurSize;
     public int TotalSize;
-    public TaskNextWithdrawData(int requiredSize,int totalSize)
+    public TaskNextWithdrawData(int curSize,int totalSize)
     {
-        RequiredSize = requiredSize;
+        CurSize = curSize;
         TotalSize = totalSize;
 
     }

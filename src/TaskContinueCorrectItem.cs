@@ -35,7 +35,7 @@ public class TaskContinueCorrectItem : MonoBehaviour
     {
         AudioMgr.GetIns().PlayClickSound();
         // Sends the player to the question tab, where progress is made.
-        SessionHelper.singleton.GameTablePanel.SelectTab(GameTabPanel.EGameTabType.AskAndAnswer);
+        SessionHelper.singleton.GameTabPanel.SelectTab(GameTabPanel.EGameTabType.AskAndAnswer);
     }
 
     public void OnClickReceiveReward()
@@ -50,18 +50,18 @@ public class TaskContinueCorrectItem : MonoBehaviour
     {
         mRedpacketSizeTxt.text = string.Format("<color=#FF0000>{0}</color>金币", val);
     }
-    public void SetProcess(int requiredSize, int totalSize)
+    public void SetProcess(int curSize, int totalSize)
     {
         // Clamp so the row never shows more than the goal. For example, 12 correct against a goal
         // of 10 shows 10/10 and a full bar.
-        if(requiredSize >= totalSize)
+        if(curSize >= totalSize)
         {
-            requiredSize = totalSize;
+            curSize = totalSize;
         }
-        this.Slider.value = (float)(requiredSize) / (float)totalSize;
-        SliderTxt.text = string.Format("<color=#FF2B2B>{0}</color>/{1}", requiredSize, totalSize);
+        this.Slider.value = (float)curSize / totalSize;
+        SliderTxt.text = string.Format("<color=#FF2B2B>{0}</color>/{1}", curSize, totalSize);
         // Exactly one of the two buttons is active at any time.
-        if (requiredSize >= totalSize)
+        if (curSize >= totalSize)
         {
             DoBtnTans.gameObject.SetActive(false);
             ReceiveRewardBtnTans.gameObject.SetActive(true);

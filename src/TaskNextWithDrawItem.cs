@@ -38,11 +38,11 @@ public class TaskNextWithDrawItem : MonoBehaviour
         mTip2.text = tip;
     }
     /// <summary>
-    /// No clamp here. The remaining count is totalSize minus requiredSize, so 3 of 10 shows 7 left.
+    /// No clamp here. The remaining count is totalSize minus curSize, so 3 of 10 shows 7 left.
     /// </summary>
-    public void SetProcess(int requiredSize, int totalSize)
+    public void SetProcess(int curSize, int totalSize)
     {
-        this.Slider.value = (float)(requiredSize) / (float)totalSize;
-        SetRequiredSize(totalSize - requiredSize);
+        this.Slider.value = (float)curSize / totalSize;
+        SetRequiredSize(totalSize - curSize);
     }
 }

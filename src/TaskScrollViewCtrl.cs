@@ -68,7 +68,7 @@ public class TaskScrollViewCtrl : MonoBehaviour
     {
         GameObject go = Tools.AddItemGameobject(this.mTaskNextWithdrawItemPrefab, mGridGroup.gameObject);
 
-        go.GetComponent<TaskNextWithDrawItem>().SetProcess(data.RequiredSize,data.TotalSize);
+        go.GetComponent<TaskNextWithDrawItem>().SetProcess(data.CurSize,data.TotalSize);
 
 
     }
