@@ -75,7 +75,7 @@ public class AudioMgr : MonoBehaviour
         var clip = PlayQuestion(audioPath);
         // If the resource is missing, the clip is null and this line throws.
         var clipLength = clip.length;
-        StartCoroutine(StartMethod(audioPath, clipLength + intervalS, delegate ()
+        StartCoroutine(WaitAndCall(audioPath, clipLength + intervalS, delegate ()
         {
             PlayQuestionAndIntervalLoopCall(audioPath, intervalS);
         }));
@@ -90,9 +90,9 @@ public class AudioMgr : MonoBehaviour
         PlayQuestionAndIntervalLoop(audioPath, intervalS);
     }
 
-    IEnumerator StartMethod(string audioPath, float clipLength, System.Action finishCallBack)
+    IEnumerator WaitAndCall(string audioPath, float waitS, System.Action finishCallBack)
     {
-        yield return new WaitForSeconds(clipLength);
+        yield return new WaitForSeconds(waitS);
         // The token is checked again after the wait, because the question may have changed while
         // the coroutine slept.
         if (audioPath.Equals(mCurPlayTag))

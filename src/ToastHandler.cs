@@ -34,9 +34,9 @@ public class ToastHandler : MonoBehaviour
         image.DOFade(0, ToastManager.GetInstance().Interval).OnComplete(delegate { callback(); Destroy(this.gameObject); });
         text.DOFade(0, ToastManager.GetInstance().Interval);
     }
-    public void Move(float speed, int targetPos)
+    public void Move(float duration, int targetPos)
     {
         // Target Y is a multiple of this toast's box height, so targetPos works as a slot index.
-        this.transform.DOLocalMoveY(targetPos * image.rectTransform.sizeDelta.y, speed);
+        this.transform.DOLocalMoveY(targetPos * image.rectTransform.sizeDelta.y, duration);
     }
 }

@@ -15,7 +15,7 @@ public class Tools
     /// </summary>
     public static GameObject AddItemGameobject(GameObject o, GameObject parent)
     {
-        GameObject obj = GameObject.Instantiate(o) as GameObject;
+        GameObject obj = GameObject.Instantiate(o);
         obj.transform.SetParent(parent.transform);
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale = Vector3.one;
@@ -25,10 +25,10 @@ public class Tools
     /// <summary>
     /// Collect first, then destroy, so the transform isn't modified while it is being iterated.
     /// </summary>
-    public static void DeleteAllChildren(Transform childTrans)
+    public static void DeleteAllChildren(Transform parentTrans)
     {
         List<GameObject> l = new List<GameObject>();
-        foreach (Transform child in childTrans)
+        foreach (Transform child in parentTrans)
         {
             l.Add(child.gameObject);
         }
@@ -42,8 +42,7 @@ public class Tools
     public static string ObtainLoadPath(string fileName)
     {
         Debug.LogWarning("[debug][Tools][ObtainLoadPath] fileName:" + fileName);
-        string filePath = "";
-        filePath = Application.persistentDataPath + "/" + fileName;
+        string filePath = Application.persistentDataPath + "/" + fileName;
         if (!File.Exists(filePath))
         {   
             WWW www = new WWW("jar:file://" + Application.dataPath + "!/assets/" + fileName);
