@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Game;
 
-public class JobTests
+public class PlayThroughTests
 {
     [Fact]
     public void Launch_SplashLeadsToConsent_WhoseButtonsOpenLinksAndQuit()
