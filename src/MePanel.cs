@@ -281,7 +281,7 @@ public class MePanel : MonoBehaviour, IUser, IGameData
 
     void IUser.OnUserLVChanged(int val)
     {
-        LevelValueTxt.text = val.ToString();
+        SetUserLVValue(val);
     }
 
     void IGameData.OnCurQuestionNumberChanged(int val)
